@@ -6,6 +6,7 @@ public class AndroidCustomAPI : MonoBehaviour
 
     void Awake()
     {
+        instance = this;
         gameObject.name = GetType().ToString();
         DontDestroyOnLoad(this);
     }

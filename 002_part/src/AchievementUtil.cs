@@ -101,8 +101,8 @@ public class AchievementUtil : MonoBehaviour
     }
 
     /// <summary>
-    /// Unknown ids and the None condition never clear. The list holds one None entry (id 1), so
-    /// this branch is reached on every UpdateAchievement pass.
+    /// Unknown ids and the None condition never clear. The list holds one None entry (id 1), which
+    /// starts cleared, so UpdateAchievement never asks about it.
     /// </summary>
     private static bool CanClear(int achievementId)
     {

@@ -36,6 +36,7 @@ public class Constant : MonoBehaviour
     {
         Swipe,
         Gyro,
+        Auto,
     }
 
     public enum AchievementCondition

@@ -23,6 +23,17 @@ public class ContinuePanel : MonoBehaviour
         Instance = this;
     }
 
+    /// <summary>
+    /// Starts the countdown from full.
+    /// </summary>
+    public void Show()
+    {
+        m_Elapsed = 0;
+        m_bShow = true;
+        m_Progress.fillAmount = 1.0f;
+        gameObject.SetActive(true);
+    }
+
     public void Hide()
     {
         m_bShow = false;

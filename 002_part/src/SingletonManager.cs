@@ -36,6 +36,9 @@ public class SingletonManager : MonoBehaviour {
 
 	    	// シーン遷移しても破棄されないオブジェクト
 			s_SoundManager = gameObject.AddComponent<SoundManager>();
+
+			// The object that the Android side sends its messages to.
+			Module.InitAndroidCustomAPI();
 		}
 
 	}
