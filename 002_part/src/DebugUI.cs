@@ -176,7 +176,9 @@ public class DebugUI : MonoBehaviour
 		int level = int.Parse(m_LevelList.options[m_LevelList.value].text);
 		if(1 <= level && level <= 999)
 		{
+			// Saved before the scene reload, whose Awake loads the saved data again.
 			UserDataUtil.SetCurrentLevel(level);
+			UserDataUtil.Save();
 			SceneManager.LoadScene("GameMain");
 		}
 	}
