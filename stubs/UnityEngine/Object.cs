@@ -89,7 +89,6 @@ namespace UnityEngine
 			Engine.s_Objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy { get { return m_Active && !m_Destroyed && (transform.parent != null ? transform.parent.gameObject.activeInHierarchy : !m_Asset); } }
 

@@ -23,7 +23,7 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved }
 
 	public struct Touch
 	{
@@ -43,7 +43,7 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
 
 		public static Gyroscope gyro { get; } = new Gyroscope();
-		public static Vector3 acceleration { get; internal set; }
+		public static Vector3 acceleration { get; }
 		public static int touchCount { get { return s_Touches.Count; } }
 
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
