@@ -136,7 +136,8 @@ public class RuleTests : GameTest
 	{
 		Start();
 		StageBuilder builder = Find("Game/GameManager").GetComponent<StageBuilder>();
-		Assert.Null(builder.Build(31, 0));
+		Assert.Null(builder.Build(1000, 0));
+		Assert.Equal(6, builder.Build(999, 0).transform.m_Children.Count);
 		UserDataUtil.AddGotCrystal(0);
 		GameObject stage = builder.Build(1, 0);
 		Assert.Empty(stage.GetComponentsInChildren<Crystal>());
