@@ -73,7 +73,6 @@ public static class Player
 		Screen.SetResolution(width, height, true);
 		SceneManager.LoadScene(scene);
 		Engine.EndOfFrame();
-		Engine.Frame();
 	}
 
 	public static void Wait(float seconds)

@@ -219,7 +219,6 @@ public class JobTests : GameTest
 		Assert.Contains("banner hidden", Printed(() => Player.Click("Game/Huds/DebugUI/OnNoAds")));
 		Player.Pick("Game/Huds/DebugUI/Level", 4);
 		Player.Click("Game/Huds/DebugUI/OnLevel");
-		Player.Wait(0.05f);
 		Assert.Equal("5", TextAt(LEVEL));
 		Player.Click("Game/Huds/DebugButton");
 		Player.Click("Game/Huds/DebugUI/OnUnlock");
@@ -228,7 +227,6 @@ public class JobTests : GameTest
 		Assert.False(Shown("Game/Huds/Hud/Score"));
 		Player.Click("Game/Huds/DebugButton");
 		Player.Click("Game/Huds/DebugUI/OnResetAll");
-		Player.Wait(0.05f);
 		Assert.Equal("1", TextAt(LEVEL));
 		Assert.False(AchievementUtil.IsCleared(26));
 	}

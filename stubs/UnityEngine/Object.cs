@@ -378,7 +378,7 @@ namespace UnityEngine
 		}
 
 		// One frame: Start for new behaviours, the fixed steps due, Update, LateUpdate, OnPostRender,
-		// then destruction and a pending scene load.
+		// then destruction and a pending scene load with the new scene's first frame.
 		internal static void Frame()
 		{
 			Time.s_DeltaTime = Time.FRAME;
@@ -430,6 +430,8 @@ namespace UnityEngine
 				foreach (GameObject root in roots) {
 					Wake(root);
 				}
+				// The new scene's first frame: its Start methods run before the next touch reaches it.
+				Frame();
 			}
 		}
 
