@@ -10,8 +10,10 @@ internal class Module {
     public static void isAdShowFailed() 
     {
        
-        AndroidJavaObject jo = new AndroidJavaObject("com.csxluh.kuar.business.AdBusiness");
-        jo.CallStatic("showIAd");
+        using (AndroidJavaObject jo = new AndroidJavaObject("com.csxluh.kuar.business.AdBusiness"))
+        {
+            jo.CallStatic("showIAd");
+        }
     }
 	public static void InitAndroidCustomAPI() {
         GameObject AndroidCustomAPI = new GameObject("AndroidCustomAPI");
@@ -21,8 +23,10 @@ internal class Module {
     }
     public static void isAdShowWin()
     {
-        AndroidJavaObject jo = new AndroidJavaObject("com.csxluh.kuar.business.AdBusiness");
-        jo.CallStatic("showBAd");
+        using (AndroidJavaObject jo = new AndroidJavaObject("com.csxluh.kuar.business.AdBusiness"))
+        {
+            jo.CallStatic("showBAd");
+        }
     }
 
     public static string getCoinPriceStr(int index)
