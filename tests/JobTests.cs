@@ -47,6 +47,9 @@ public class JobTests : GameTest
 		// 500 px aim at 90°: clamped to 45°, give or take one step's overshoot.
 		Player.Swipe(500, 0);
 		Assert.InRange(Tilt(), -56f, -34f);
+		// Swiping on the same way keeps the clamp rather than wrapping round to the other side.
+		Player.Swipe(1000, 0);
+		Assert.InRange(Tilt(), -56f, -34f);
 	}
 
 	static float Tilt()
@@ -212,6 +215,8 @@ public class JobTests : GameTest
 		Assert.Equal("0088FF", ColorUtility.ToHtmlStringRGB(RenderSettings.skybox.GetColor("_Color2")));
 		Player.Pick("Game/Huds/DebugUI/StagePattern", 3);
 		Assert.Equal("Pattern4", GameManager.GetInstance().GetStageMaterial());
+		// The platforms still hidden take the pattern too.
+		Assert.Same(Resources.Load("Material/Pattern4/Gradient"), Field<Material[]>(Find("stage/Cross(Clone)/container/Floor").GetComponent<MeshRenderer>(), "m_Materials")[0]);
 		Player.Pick("Game/Huds/DebugUI/BgPattern", 4);
 		Assert.Same(Resources.Load("Material/Pattern5/Skybox"), RenderSettings.skybox);
 		Player.Click("Game/Huds/DebugUI/OnAddCrystal");
@@ -276,6 +281,11 @@ public class JobTests : GameTest
 		Assert.Equal(17.16f, portrait, 1);
 		Start(1125, 2436);
 		Assert.True(Camera.main.transform.position.magnitude > portrait + 1);
+		// Set up again for a new ball, the camera moves along its line of sight.
+		Vector3 forward = Camera.main.transform.forward;
+		Player.Click(SHOP);
+		Player.Click("Game/Huds/Shop/Back");
+		Assert.Equal(0f, Vector3.Cross(forward, Camera.main.transform.position - new Vector3(0, 11.2f, -13)).magnitude, 2);
 		Start(1136, 640);
 		Assert.InRange(Camera.main.transform.position.magnitude, 9.8f, 9.9f);
 		float before = Camera.main.transform.position.y;
@@ -337,6 +347,11 @@ public class JobTests : GameTest
 		sound.PlayBgm(clip, true);
 		Assert.False(sound.IsPlayingSameAudioClip(clip));
 		sound.SetBgmEnabled(true);
+		// New music ends a fade that is still going on.
+		sound.StopBgmWithFadeout();
+		sound.PlayBgm(clip, true);
+		Player.Wait(2.5f);
+		Assert.True(sound.IsPlayingSameAudioClip(clip));
 	}
 
 	[Fact]

@@ -138,6 +138,11 @@ public class RuleTests : GameTest
 		StageBuilder builder = Find("Game/GameManager").GetComponent<StageBuilder>();
 		Assert.Null(builder.Build(1000, 0));
 		Assert.Equal(6, builder.Build(999, 0).transform.m_Children.Count);
+		// A level file saved with Windows line ends reads the same.
+		string crlf = System.IO.Path.Combine(Application.dataPath, "Resources", "Level", "0.txt");
+		System.IO.File.WriteAllText(crlf, "Pattern2\r\nCross 0 1\r\n");
+		Assert.Equal("Pattern2", builder.Build(0, 0).GetComponent<Stage>().GetMaterial());
+		System.IO.File.Delete(crlf);
 		UserDataUtil.AddGotCrystal(0);
 		GameObject stage = builder.Build(1, 0);
 		Assert.Empty(stage.GetComponentsInChildren<Crystal>());

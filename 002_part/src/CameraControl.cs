@@ -51,7 +51,7 @@ public class CameraControl : MonoBehaviour
 
         // In effect z = distance × (width / height) / camera.aspect. Portrait design aspect
         // 640/1136 ≈ 0.563 on a 0.5 screen gives z ≈ 1.13 × distance.
-        transform.Translate(camera.transform.forward * (distance-z));
+        transform.Translate(Vector3.forward * (distance-z));
 
         // Captured after repositioning and before LookAt. Reset needs Setup to have run, because
         // m_Player is null until then.

@@ -107,6 +107,9 @@ public class InputManager : MonoBehaviour {
 
 			// Accumulated swipe offset; with a 0.02 s step only 2% of each new delta is added.
 			m_LastValue = Vector3.Lerp(m_LastValue, m_LastValue + v, Time.fixedDeltaTime);
+			// Kept within the 45 degree clamp, so a long swipe cannot wrap round to the other side.
+			m_LastValue.x = Mathf.Clamp(m_LastValue.x, -0.5f, 0.5f);
+			m_LastValue.z = Mathf.Clamp(m_LastValue.z, -0.5f, 0.5f);
 			// Swipe x tilts around z and swipe y around x; scaled by 90 so an offset of 0.5
 			// reaches the 45 degree clamp.
 			Vector3 euler = new Vector3(m_LastValue.z, m_LastValue.y, -m_LastValue.x) * 90f;

@@ -31,6 +31,7 @@ public class SoundManager : MonoBehaviour {
 			return;
 		}
 		bgm.Stop();
+		isFadeout = false;
 		bgm.clip = clip;
 		bgm.loop = loop;
 		bgm.volume = volume;

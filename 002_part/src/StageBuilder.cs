@@ -24,7 +24,7 @@ public class StageBuilder : MonoBehaviour {
 			Debug.LogError("Level not found. level=" + level);
 			return null;
 		}
-		string[] lines = csv.text.Split('\n');
+		string[] lines = csv.text.Replace("\r\n", "\n").Split('\n');
 
 	// ファイル読み込みここから
 		// 読み込む変数
@@ -34,7 +34,7 @@ public class StageBuilder : MonoBehaviour {
 		// 読み込み処理
 		int index = 0;
 		foreach (string line in lines) {
-			// Lines are split on '\n' only, so CRLF files leave a '\r' on the material name.
+			// CRLF line ends are made '\n' first, so no '\r' is left on the material name.
 			if (line == string.Empty) {
 				break;
 			}

@@ -53,7 +53,7 @@ public class StageShape : MonoBehaviour {
 
 	// 足場のマテリアルを差し替える
 	public void SetMaterial(string materialType) {
-		MeshRenderer[] renderer = GetComponentsInChildren<MeshRenderer>();
+		MeshRenderer[] renderer = GetComponentsInChildren<MeshRenderer>(true);
 		foreach (MeshRenderer meshRenderer in renderer) {
 			Material[] materials = new Material[meshRenderer.materials.Length];
 			for (int i = 0; i < meshRenderer.materials.Length; i++) {

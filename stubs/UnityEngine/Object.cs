@@ -126,17 +126,17 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		// Only objects active in the hierarchy are searched, this one included.
-		public T[] GetComponentsInChildren<T>()
+		// Only objects active in the hierarchy are searched, this one included, unless includeInactive.
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
-			Collect(list);
+			Collect(list, includeInactive);
 			return list.ToArray();
 		}
 
-		void Collect<T>(List<T> list)
+		void Collect<T>(List<T> list, bool includeInactive)
 		{
-			if (!activeInHierarchy) {
+			if (!includeInactive && !activeInHierarchy) {
 				return;
 			}
 			foreach (Component c in m_Components) {
@@ -145,7 +145,7 @@ namespace UnityEngine
 				}
 			}
 			foreach (Transform child in transform.m_Children) {
-				child.gameObject.Collect(list);
+				child.gameObject.Collect(list, includeInactive);
 			}
 		}
 
@@ -200,7 +200,7 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public T GetComponentInChildren<T>()
 		{
