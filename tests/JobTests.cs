@@ -47,7 +47,7 @@ public class JobTests : GameTest
 		// 500 px aim at 90°: clamped to 45°, give or take one step's overshoot.
 		Player.Swipe(500, 0);
 		Assert.InRange(Tilt(), -56f, -34f);
-		// Swiping on the same way keeps the clamp rather than wrapping round to the other side.
+		// Swiping further the same way keeps the clamp rather than wrapping round to the other side.
 		Player.Swipe(1000, 0);
 		Assert.InRange(Tilt(), -56f, -34f);
 	}
