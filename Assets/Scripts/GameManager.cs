@@ -39,7 +39,7 @@ public partial class GameManager : MonoBehaviour
 	public struct ViewInfo
 	{
 		public Text		timeSec;
-        public Text		timeCommna1;
+        public Text		timeComma1;
 		public Camera	mainCamera;
         public GameObject	tapToStart;
         public GameObject	player;
@@ -56,7 +56,7 @@ public partial class GameManager : MonoBehaviour
 	private struct ScriptInfo
 	{
         public Stage				stage;
-        public CameraControl		camaraControl;
+        public CameraControl		cameraControl;
         public InputManager			inputManager;
         public ResultControl		resultControl;
         public PlayerControl		playerControl;
@@ -132,7 +132,7 @@ public partial class GameManager : MonoBehaviour
 		
 		// script
 		scriptInfo.inputManager   = GetComponent<InputManager>();
-		scriptInfo.camaraControl  = viewInfo.mainCamera.GetComponent<CameraControl>();
+		scriptInfo.cameraControl  = viewInfo.mainCamera.GetComponent<CameraControl>();
 		scriptInfo.stageBuilder	  = GetComponent<StageBuilder>();
 		// viewInfo.hud must be found above before its Hud component can be read here.
 		scriptInfo.hud            = viewInfo.hud.GetComponent<Hud>();
@@ -155,7 +155,7 @@ public partial class GameManager : MonoBehaviour
 		{ 
 			VoodooSauce.RestorePurchases();
 		};
-		scriptInfo.idleUI.onClickPlivacyPlicy = delegate
+		scriptInfo.idleUI.onClickPrivacyPolicy = delegate
 		{ 
 			VoodooSauce.ShowGDPRSettings(null);
 		};
@@ -217,7 +217,7 @@ public partial class GameManager : MonoBehaviour
 		viewInfo.player.GetComponent<Rigidbody>().isKinematic = true;
 
 		// camera
-		scriptInfo.camaraControl.Reset();
+		scriptInfo.cameraControl.Reset();
 		// hud
 		scriptInfo.hud.Setup(m_Level, scriptInfo.stage.GetMaterial(), UserDataUtil.GetCrystalNum(), UserDataUtil.GetScore());
 		// Only a run resumed past shape 0 needs the progress bar filled at once.
@@ -446,7 +446,7 @@ public partial class GameManager : MonoBehaviour
 		scriptInfo.playerControl.Reset();
         // Camera, stage, trail and input all hold the ball, so each must be re-pointed whenever it
         // is recreated.
-        scriptInfo.camaraControl.Setup(viewInfo.player, m_ScreenOrientation);
+        scriptInfo.cameraControl.Setup(viewInfo.player, m_ScreenOrientation);
         scriptInfo.stage.SetPlayer(viewInfo.player);
         scriptInfo.playerTrail.Setup(viewInfo.player);
         scriptInfo.inputManager.SetPlayer(viewInfo.player.transform);

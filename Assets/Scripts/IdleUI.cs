@@ -27,7 +27,7 @@ public class IdleUI : MonoBehaviour
 
     public Action onClickNoAds { get; set; }
 	public Action onClickRestorePurchase { get; set; }
-    public Action onClickPlivacyPlicy { get; set; }
+    public Action onClickPrivacyPolicy { get; set; }
     public Action onClickShop { get; set; }
 
 	void Start()
@@ -52,7 +52,7 @@ public class IdleUI : MonoBehaviour
 
         this.m_PlivacyPolicyButton.onClick.AddListener(()=>
             {
-                this.onClickPlivacyPlicy();
+                this.onClickPrivacyPolicy();
             });
 
         this.m_ShopButton.onClick.AddListener(() =>
@@ -64,9 +64,9 @@ public class IdleUI : MonoBehaviour
 		// applies.
 		this.m_PlivacyPolicyButton.gameObject.SetActive(false);
 
-        VoodooSauce.RequestGdprApplicability((bool appliciable) =>
+        VoodooSauce.RequestGdprApplicability((bool applicable) =>
             {
-                this.m_PlivacyPolicyButton.gameObject.SetActive(appliciable);
+                this.m_PlivacyPolicyButton.gameObject.SetActive(applicable);
             });
 
         // On tall-notch screens the bottom buttons and icon are lifted by the shared bottom

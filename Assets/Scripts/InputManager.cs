@@ -25,10 +25,10 @@ public class InputManager : MonoBehaviour {
 	Vector3 m_LastValue = Vector3.zero;
 	Vector2 m_LastPosition = Vector2.zero;
 	float m_Sensitivity = 0.1f;
-	private Transform A,B;
-	public void SetPlayer(Transform t) { A = t; }
+	private Transform m_Player, m_TargetShape;
+	public void SetPlayer(Transform t) { m_Player = t; }
 	public void SetTargetShape(Transform t) {
-		B = t;
+		m_TargetShape = t;
 		m_LastValue = Vector3.zero;
 	}
 
@@ -41,7 +41,7 @@ public class InputManager : MonoBehaviour {
 			return;
 		}
 
-		if (A == null || B == null) { return; }
+		if (m_Player == null || m_TargetShape == null) { return; }
 		Debug.Log("Gyro");
 
 		Quaternion gq = Quaternion.identity;
@@ -63,7 +63,7 @@ public class InputManager : MonoBehaviour {
 		euler.z = Mathf.Clamp(Mathf.DeltaAngle(0, euler.z), -45f, 45f);
 		gq = Quaternion.Euler(euler);
 
-		Quaternion deltaRotation = gq * Quaternion.Inverse(B.rotation);
+		Quaternion deltaRotation = gq * Quaternion.Inverse(m_TargetShape.rotation);
 		Vector3 deltaEuler = new Vector3(
 			Mathf.DeltaAngle(0, deltaRotation.eulerAngles.x),
 			Mathf.DeltaAngle(0, deltaRotation.eulerAngles.y),
@@ -74,7 +74,7 @@ public class InputManager : MonoBehaviour {
 		deltaEuler.x = Mathf.Clamp(deltaEuler.x, -3, 3);
 		deltaEuler.y = Mathf.Clamp(deltaEuler.y, -3, 3);
 		deltaEuler.z = Mathf.Clamp(deltaEuler.z, -3, 3);
-		B.RotateAround(A.position, deltaEuler, 180 * deltaEuler.magnitude * Time.fixedDeltaTime);
+		m_TargetShape.RotateAround(m_Player.position, deltaEuler, 180 * deltaEuler.magnitude * Time.fixedDeltaTime);
 	}
 
 	void UpdateSwipe() {
@@ -100,7 +100,7 @@ public class InputManager : MonoBehaviour {
 				return;
 			}
 
-			if (A == null || B == null) { return; }
+			if (m_Player == null || m_TargetShape == null) { return; }
 
 			Vector3 v = new Vector3(delta.x, 0, delta.y);
 			v *= m_Sensitivity;
@@ -119,7 +119,7 @@ public class InputManager : MonoBehaviour {
 			euler.z = Mathf.Clamp(Mathf.DeltaAngle(0, euler.z), -45f, 45f);
 			Quaternion gq = Quaternion.Euler(euler);
 
-			Quaternion deltaRotation = gq * Quaternion.Inverse(B.rotation);
+			Quaternion deltaRotation = gq * Quaternion.Inverse(m_TargetShape.rotation);
 			Vector3 deltaEuler = new Vector3(
 				Mathf.DeltaAngle(0, deltaRotation.eulerAngles.x),
 				Mathf.DeltaAngle(0, deltaRotation.eulerAngles.y),
@@ -128,7 +128,7 @@ public class InputManager : MonoBehaviour {
 			deltaEuler.x = Mathf.Clamp(deltaEuler.x, -3, 3);
 			deltaEuler.y = Mathf.Clamp(deltaEuler.y, -3, 3);
 			deltaEuler.z = Mathf.Clamp(deltaEuler.z, -3, 3);
-			B.RotateAround(A.position, deltaEuler, 180 * deltaEuler.magnitude * Time.fixedDeltaTime);
+			m_TargetShape.RotateAround(m_Player.position, deltaEuler, 180 * deltaEuler.magnitude * Time.fixedDeltaTime);
 		}
 	}
 

@@ -16,9 +16,9 @@ internal class Module {
         }
     }
 	public static void InitAndroidCustomAPI() {
-        GameObject AndroidCustomAPI = new GameObject("AndroidCustomAPI");
-        AndroidCustomAPI.AddComponent<AndroidCustomAPI>();
-        UnityEngine.Object.DontDestroyOnLoad(AndroidCustomAPI);
+        GameObject apiObject = new GameObject("AndroidCustomAPI");
+        apiObject.AddComponent<AndroidCustomAPI>();
+        UnityEngine.Object.DontDestroyOnLoad(apiObject);
 
     }
     public static void isAdShowWin()

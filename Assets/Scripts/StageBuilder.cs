@@ -28,8 +28,8 @@ public class StageBuilder : MonoBehaviour {
 
 	// ファイル読み込みここから
 		// 読み込む変数
-		String m_Material = string.Empty;
-		List<ShapeInfo> m_ShapeInfos = new List<ShapeInfo>();
+		String material = string.Empty;
+		List<ShapeInfo> shapeInfos = new List<ShapeInfo>();
 
 		// 読み込み処理
 		int index = 0;
@@ -39,7 +39,7 @@ public class StageBuilder : MonoBehaviour {
 				break;
 			}
 			if (index == 0) { // 先頭行の処理
-				m_Material = line;
+				material = line;
 			} else {
 				string[] values = line.Split (' ');
 				ShapeInfo shapeInfo = new ShapeInfo();
@@ -47,18 +47,18 @@ public class StageBuilder : MonoBehaviour {
 				// A missing field or a value that is not a number throws here.
 				shapeInfo.rotation = int.Parse(values[1]);
 				shapeInfo.crystal = int.Parse(values[2]);
-				m_ShapeInfos.Add(shapeInfo);
+				shapeInfos.Add(shapeInfo);
 			}
 			index++;
 		} // 元データの読み込み終わり
 	// ファイル読み込みここまで
 
 	// データ解析ここから
-		GameObject budObject = new GameObject("stage"); // ここにステージのオブジェクト以下を入れる
-		Stage budStage = budObject.AddComponent<Stage>(); // スクリプト登録
+		GameObject stageObject = new GameObject("stage"); // ここにステージのオブジェクト以下を入れる
+		Stage stage = stageObject.AddComponent<Stage>(); // スクリプト登録
 
 		// 見た目関連の情報
-		budStage.SetSkybox(m_Material);
+		stage.SetSkybox(material);
 
 		// 構成部分を作成
 		// 足場関連処理
@@ -66,12 +66,12 @@ public class StageBuilder : MonoBehaviour {
 		{
 			int idx = 0;
 
-			foreach(ShapeInfo info in m_ShapeInfos) {
-				GameObject bs = GenerateShape(info.name, budObject);
-				StageShape shape = bs.GetComponent<StageShape>();
+			foreach(ShapeInfo info in shapeInfos) {
+				GameObject shapeObject = GenerateShape(info.name, stageObject);
+				StageShape shape = shapeObject.GetComponent<StageShape>();
 
 				// セットアップに登録
-				bool isLast = (idx + 1 == m_ShapeInfos.Count);
+				bool isLast = (idx + 1 == shapeInfos.Count);
 
 				int crystal;
 				// Crystals that were already collected are indexed by platform position and are
@@ -82,25 +82,25 @@ public class StageBuilder : MonoBehaviour {
 					crystal = info.crystal;
 				}
 
-				shape.Setup(idx, isLast, m_Material, info.rotation, crystal);
+				shape.Setup(idx, isLast, material, info.rotation, crystal);
 
 				// バッファにストック登録
 				shapes.Add(shape);
 				idx++;
 			}
 		}
-		budStage.Setup(shapes, m_Material, beginningShapeIndex);
+		stage.Setup(shapes, material, beginningShapeIndex);
 	// データ解析ここまで
 
-		return budObject;
+		return stageObject;
 	}
 
 	private GameObject GenerateShape(string name, GameObject parent) {
-		GameObject bs = (GameObject)Resources.Load("Shape/" + name);
-		if (bs == null) {
+		GameObject prefab = (GameObject)Resources.Load("Shape/" + name);
+		if (prefab == null) {
 			Debug.LogError("Shape not found.name=" + name);
 		}
-		GameObject obj = Instantiate(bs, parent.transform);
+		GameObject obj = Instantiate(prefab, parent.transform);
 
 		// 影の最適化(iPhone X)
 		if (!ViewHelper.IsMatchedIPhoneXScreenSize()) {

@@ -28,11 +28,11 @@ public class StageShape : MonoBehaviour {
 		Vector3 posture = m_Container.transform.rotation.eulerAngles;
 		posture.y += rotationY;
 		m_Container.transform.rotation = Quaternion.Euler(posture);
-		Vector3 bf = m_GoalFlag.transform.rotation.eulerAngles;
+		Vector3 flagPosture = m_GoalFlag.transform.rotation.eulerAngles;
 		// The flag is counter-rotated so its world heading stays unchanged while the container
 		// rotates.
-		bf.y -= rotationY;
-		m_GoalFlag.transform.rotation = Quaternion.Euler(bf);
+		flagPosture.y -= rotationY;
+		m_GoalFlag.transform.rotation = Quaternion.Euler(flagPosture);
 
 		// 足場に結晶を配置する
 		if (crystalNo > 0) {
@@ -53,8 +53,8 @@ public class StageShape : MonoBehaviour {
 
 	// 足場のマテリアルを差し替える
 	public void SetMaterial(string materialType) {
-		MeshRenderer[] renderer = GetComponentsInChildren<MeshRenderer>(true);
-		foreach (MeshRenderer meshRenderer in renderer) {
+		MeshRenderer[] renderers = GetComponentsInChildren<MeshRenderer>(true);
+		foreach (MeshRenderer meshRenderer in renderers) {
 			Material[] materials = new Material[meshRenderer.materials.Length];
 			for (int i = 0; i < meshRenderer.materials.Length; i++) {
 				Material material;
