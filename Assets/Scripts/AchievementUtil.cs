@@ -10,8 +10,7 @@ public class AchievementUtil : MonoBehaviour
     public static List<Constant.AchievementData> UpdateAchievement()
     {
         var addedDatas = new List<Constant.AchievementData>();
-        var list = Constant.ACHIEVEMENT_DATA_LIST;
-        foreach (var data in list)
+        foreach (var data in Constant.ACHIEVEMENT_DATA_LIST)
         {
             var userAchievement = UserDataUtil.GetUserAchievement(data.id);
             if (false == userAchievement.bClear && CanClear(data.id))

@@ -20,8 +20,8 @@ public class CameraControl : MonoBehaviour
         {
             case ScreenOrientation.Portrait:
             case ScreenOrientation.PortraitUpsideDown:
-                width  = (float)Constant.FIX_WIDTH;
-                height = (float)Constant.FIX_HEIGHT;
+                width  = Constant.FIX_WIDTH;
+                height = Constant.FIX_HEIGHT;
                 transform.position = INIT_POS_PORTRAIT;
                 break;
             
@@ -29,8 +29,8 @@ public class CameraControl : MonoBehaviour
             case ScreenOrientation.LandscapeRight:
             default:
                 // Landscape swaps the design width and height.
-                width  = (float)Constant.FIX_HEIGHT;
-                height = (float)Constant.FIX_WIDTH;
+                width  = Constant.FIX_HEIGHT;
+                height = Constant.FIX_WIDTH;
                 transform.position = INIT_POS_LANDSCAPE;
                 break;
         }

@@ -27,7 +27,7 @@ public class DebugUI : MonoBehaviour
 
 		// Option index is the level minus one: index 0 is "1" and index 998 is "999". Show and
 		// OnLevel both rely on this.
-		for(int i = 1; i <= 999; ++i)
+		for(int i = Constant.MIN_LEVEL; i <= Constant.MAX_LEVEL; ++i)
 		{
 			m_LevelList.options.Add(new Dropdown.OptionData(string.Empty+i));
 		}
@@ -174,7 +174,7 @@ public class DebugUI : MonoBehaviour
 	public void OnLevel()
 	{
 		int level = int.Parse(m_LevelList.options[m_LevelList.value].text);
-		if(1 <= level && level <= 999)
+		if(Constant.MIN_LEVEL <= level && level <= Constant.MAX_LEVEL)
 		{
 			// Saved before the scene reload, whose Awake loads the saved data again.
 			UserDataUtil.SetCurrentLevel(level);

@@ -202,9 +202,9 @@ public partial class GameManager : MonoBehaviour
 
 		m_Level = UserDataUtil.GetCurrentLevel();
 		// Clamped to 999, the last level the debug dropdown lists.
-		if(m_Level > 999)
+		if(m_Level > Constant.MAX_LEVEL)
 		{
-			m_Level = 999;
+			m_Level = Constant.MAX_LEVEL;
 		}
 
 		viewInfo.stage = scriptInfo.stageBuilder.Build(m_Level, beginningShapeIndex);

@@ -41,7 +41,7 @@ public class GameUtils : MonoBehaviour
     {
         // Level 7 loads "Stage/Level07"; levels of 100 and over use three digits, e.g.
         // "Stage/Level123".
-        GameObject prefab = (GameObject)Resources.Load(string.Format("Stage/Level{0:D2}", (int)levelInfo.level));
+        GameObject prefab = (GameObject)Resources.Load(string.Format("Stage/Level{0:D2}", levelInfo.level));
         GameObject obj = Instantiate(prefab);
         GameObject container = obj.transform.Find("container").gameObject;
 

@@ -93,12 +93,12 @@ public class IdleUI : MonoBehaviour
 		this.m_RestorePurchaseButton.gameObject.SetActive(false);
         this.m_MainPanel.gameObject.SetActive(true);
 		this.m_SettingPanel.gameObject.SetActive (false);
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
     }
 
     public void Hide()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
 	public void HideNotification()

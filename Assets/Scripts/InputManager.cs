@@ -44,10 +44,9 @@ public class InputManager : MonoBehaviour {
 		if (m_Player == null || m_TargetShape == null) { return; }
 		Debug.Log("Gyro");
 
-		Quaternion gq = Quaternion.identity;
 		Quaternion rq = Input.gyro.attitude;
 		// Reorders and negates the gyro axes to map device attitude onto world axes.
-		gq = new Quaternion(-rq.x, -rq.z, -rq.y, rq.w);
+		Quaternion gq = new Quaternion(-rq.x, -rq.z, -rq.y, rq.w);
 		Vector3 euler = gq.eulerAngles;
 
 		if (!m_bGyroSupport) {
@@ -139,9 +138,8 @@ public class InputManager : MonoBehaviour {
             return true;
         }
 
-        Quaternion gq = Quaternion.identity;
 		Quaternion rq = Input.gyro.attitude;
-		gq = new Quaternion(-rq.x, -rq.z, -rq.y, rq.w);
+		Quaternion gq = new Quaternion(-rq.x, -rq.z, -rq.y, rq.w);
 
         Quaternion deltaRotation = gq * Quaternion.Inverse(Quaternion.Euler(Vector3.zero));
         Vector3 deltaEuler = new Vector3(

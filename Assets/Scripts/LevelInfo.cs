@@ -17,11 +17,11 @@ public class LevelInfo {
 	}
 
 	public bool HasPrev() {
-		return level > 1;
+		return level > Constant.MIN_LEVEL;
 	}
 
 	public bool HasNext() {
-		return level < 999;
+		return level < Constant.MAX_LEVEL;
 	}
 
 	public void Increment() {
@@ -31,8 +31,8 @@ public class LevelInfo {
 
 		// Unreachable, because HasNext already returns false at 999. Increment stops at 999 and
 		// never changes difficulty.
-		if (level >= 999) {
-			level = 1;
+		if (level >= Constant.MAX_LEVEL) {
+			level = Constant.MIN_LEVEL;
 			difficulty += 1;
 		} else {
 			level += 1;
@@ -45,8 +45,8 @@ public class LevelInfo {
 		}
 
 		// Likewise unreachable. Decrement stops at 1.
-		if (level <= 1) {
-			level = 999;
+		if (level <= Constant.MIN_LEVEL) {
+			level = Constant.MAX_LEVEL;
 			difficulty -= 1;
 		} else {
 			level -= 1;

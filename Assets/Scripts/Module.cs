@@ -64,14 +64,12 @@ internal class Module {
     public static bool isRewardLoaded(string tag)
     {
         Debug.Log("xxz, isAvailable");
-        bool isReady = false;
         if (Application.platform != RuntimePlatform.Android)
             return false;
         AndroidJNIHelper.debug = false;
         using (AndroidJavaClass jc = new AndroidJavaClass("com.csxluh.kuar.business.AdBusiness"))
         {
-            isReady = jc.CallStatic<bool>("isVideoReady",tag);
-            return isReady;
+            return jc.CallStatic<bool>("isVideoReady",tag);
         }
     }
 }

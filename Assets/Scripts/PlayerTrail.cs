@@ -31,7 +31,7 @@ public class PlayerTrail : MonoBehaviour
             return;
         }
 
-        base.transform.position = this.m_Player.transform.position + this.m_Offset;
+        transform.position = this.m_Player.transform.position + this.m_Offset;
 
         float speed = this.m_PlayerRigidbody.velocity.magnitude;
 

@@ -30,7 +30,7 @@ public class ProgressGauge : MonoBehaviour {
 	public void Setup(int level, string materialType) {
         m_Level.text = string.Empty + level;
         // No next-level number is shown from level 999 on.
-        m_NextLevel.text = level < 999 ? string.Empty + (level+1) : string.Empty;
+        m_NextLevel.text = level < Constant.MAX_LEVEL ? string.Empty + (level+1) : string.Empty;
         Color color = Constant.GetColor(materialType);
         m_FrontBar.color = m_LeftOctagon.color = color;
 

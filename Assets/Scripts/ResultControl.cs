@@ -46,7 +46,7 @@ public class ResultControl : MonoBehaviour
 			var state = this.viewInfo.animator.GetCurrentAnimatorStateInfo (0);
 			// The Idle state is skipped because the triggered state may not have started on the
 			// first frames.
-			if((!state.IsName("Idle"))) {
+			if(!state.IsName("Idle")) {
 				if(1.0f <= state.normalizedTime) {
 					m_bPlaying = false;
 					this.viewInfo.ui.SetActive (true);

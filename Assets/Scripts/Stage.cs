@@ -114,8 +114,7 @@ public class Stage : MonoBehaviour {
 		case State.FallFromShape:
 		case State.FallToShape:
 			// 速度を一定領域内に
-			Vector3 velocity = Vector3.ClampMagnitude(m_PlayerRigidbody.velocity, MAX_SPEED);
-			m_PlayerRigidbody.velocity = velocity;
+			m_PlayerRigidbody.velocity = Vector3.ClampMagnitude(m_PlayerRigidbody.velocity, MAX_SPEED);
 			break;
 		}
 	}

@@ -48,7 +48,7 @@ public class StageShape : MonoBehaviour {
 		}
 
 		// Every platform starts hidden. Stage activates only the current one.
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	// 足場のマテリアルを差し替える

@@ -32,9 +32,9 @@ public class UnlockPopup : MonoBehaviour {
 		}
 		// 表示
 		Sequence sequence = DOTween.Sequence();
-		sequence.Append((m_RectTransform.DOAnchorPosY(offset, 0.5f, false)));
+		sequence.Append(m_RectTransform.DOAnchorPosY(offset, 0.5f, false));
 		sequence.AppendInterval(2.0f);
-		sequence.Append((m_RectTransform.DOAnchorPosY(OFFSET_Y, 0.5f, false)));
+		sequence.Append(m_RectTransform.DOAnchorPosY(OFFSET_Y, 0.5f, false));
 	}
 
 	//
